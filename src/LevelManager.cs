@@ -96,6 +96,7 @@ public class LevelManager : MonoBehaviour
             if (gn == selectedGun)
             {
                 Guns[gn].SetActive(true);
+                Singleton<GameController>.Instance.weaponBehave = Guns[gn].GetComponent<WeaponBehavior>();
             }
             else
             {
