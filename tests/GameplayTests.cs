@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,8 +12,19 @@ public class GameplayTests
 
     public GameplayTests()
     {
-        Console.SetOut(log);
+        System.Console.SetOut(log);
         PlayerPrefs.DeleteAll();
+        MainMenu_Controller.objectiveUnlock = new int[3];
+        MainMenu_Controller.missionUnlock = 0;
+        RoumerWalk.isInnoscent = false;
+    }
+
+    /// <summary>Loads the scene and plays its first second, the objective intro.</summary>
+    static GameplayScene Open(int mission, int level, int gun = 0)
+    {
+        GameplayScene scene = GameplayScene.Load(mission, level, gun);
+        Host.Play(1);
+        return scene;
     }
 
     [Fact]
@@ -42,5 +52,249 @@ public class GameplayTests
         Assert.True(Vector3.Distance(forward, new Vector3(-offset.x / offset.magnitude, -offset.y / offset.magnitude, -offset.z / offset.magnitude)) < 0.001f);
         Assert.True(scene.game.GameplayMusic.isPlaying);
         Assert.Contains("HideBanner", log.ToString());
+    }
+
+    [Fact]
+    public void Job2_ClosingTheObjectiveDialogHandsOverToTheLevel()
+    {
+        GameplayScene scene = Open(0, 1);
+        LevelManager lm = scene.levelManager;
+        float distance = Vector3.Distance(lm.objectiveCamera.position, lm.mainPlayer.position);
+        scene.game.ButtonPress("ObjectiveDialogue");
+        Host.Play(0.2f);
+        Assert.NotEqual(new Rect(0, 0, 1, 1), lm.objectiveCamera.GetComponent<Camera>().rect);
+        Host.Play(0.15f);
+        Assert.Equal(new Rect(0, 0, 1, 1), lm.objectiveCamera.GetComponent<Camera>().rect);
+        Assert.True(Vector3.Distance(lm.objectiveCamera.position, lm.mainPlayer.position) < distance);
+        Assert.False(scene.game.UIHud.activeSelf);
+
+        Host.Play(2.75f);
+        Image fade = Object.FindObjectOfType<LevelLoadFade>().GetComponent<Image>();
+        Assert.InRange(fade.color.a, 0.9f, 1f);
+        Assert.True(scene.game.UIHud.activeSelf && lm.weaponCamera.activeSelf && lm.mission[0].levelObjects[1].activeSelf);
+        Assert.False(lm.objectiveCamera.gameObject.activeSelf || scene.game.ObjectiveDia.activeSelf || lm.mission[0].objectiveObjects[1].activeSelf);
+        Assert.False(lm.mission[0].Level[0].activeSelf || lm.mission[1].currentMission.activeSelf || lm.mission[1].Level[0].activeSelf);
+        Host.Play(2);
+        Assert.Null(Object.FindObjectOfType<LevelLoadFade>());
+    }
+
+    [Fact]
+    public void Job3_CountdownTicksAndFailsTheLevelAtZero()
+    {
+        GameplayScene scene = Open(0, 0);
+        scene.game.ButtonPress("ObjectiveDialogue");
+        Host.Play(4.9f);
+        Assert.Equal("", scene.levelControl.timerText.text);
+        Host.Play(0.2f);
+        Assert.Equal("00 : 19", scene.levelControl.timerText.text);
+        Host.Play(1);
+        Assert.Equal("00 : 18", scene.levelControl.timerText.text);
+        Host.Play(17.8f);
+        Assert.Equal("00 : 1", scene.levelControl.timerText.text);
+        Assert.False(scene.game.LevelFailedDia.activeSelf);
+        Host.Play(1.6f);
+        Assert.Equal("00 : 00", scene.levelControl.timerText.text);
+        Assert.True(scene.game.LevelFailedDia.activeSelf);
+    }
+
+    [Fact]
+    public void Job4_LevelFailedShowsTheHintThenFreezesTime()
+    {
+        GameplayScene scene = Open(1, 1);
+        scene.game.LevelFailed(1);
+        Host.Play(0.9f);
+        Assert.False(scene.game.LevelFailedDia.activeSelf);
+        Host.Play(0.2f);
+        Assert.True(scene.game.LevelFailedDia.activeSelf);
+        Assert.Equal(scene.levelManager.mission[1].levelHintText[1], scene.game.levelfainedHintDetail.text);
+        Assert.Contains("PlayOneShot LevelFailedMusic", log.ToString());
+        Assert.Equal(1, Time.timeScale);
+        Host.Play(1.5f);
+        Assert.Contains("OnGameFail", log.ToString());
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void Job5_InnocentKillFailsWithTheInnocentMessageOnce()
+    {
+        GameplayScene scene = Open(0, 0);
+        RoumerWalk.isInnoscent = true;
+        scene.game.innoscentKillLevelFailed();
+        Host.Play(2.9f);
+        Assert.False(scene.game.LevelFailedDia.activeSelf);
+        Host.Play(0.2f);
+        Assert.True(scene.game.LevelFailedDia.activeSelf);
+        Assert.StartsWith("Oh thats innocent", scene.game.levelfainedHintDetail.text);
+        Assert.False(RoumerWalk.isInnoscent);
+        scene.game.LevelFailed(0);
+        Host.Play(0.1f);
+        Assert.Equal(scene.levelManager.mission[0].levelHintText[0], scene.game.levelfainedHintDetail.text);
+    }
+
+    /// <summary>Raises the complete flag and plays past the completion, then lets time run again.</summary>
+    static void Complete(GameplayScene scene)
+    {
+        scene.game.isLevelComplete = true;
+        Host.Play(5);
+        Time.timeScale = 1;
+    }
+
+    [Fact]
+    public void Job6_LevelCompleteAddsRewardsAndUnlocksTheNextLevel()
+    {
+        GameplayScene scene = Open(0, 0);
+        PlayerPrefs.SetFloat("TotalGold", 100);
+        scene.game.isLevelComplete = true;
+        Host.Play(2.9f);
+        Assert.False(scene.game.levelComplete.activeSelf);
+        Host.Play(0.4f);
+        Assert.True(scene.game.levelComplete.activeSelf);
+        Assert.Equal("100", scene.game.goldText.text);
+        Assert.Equal("1000", scene.game.scoreText.text);
+        Assert.Equal(200, PlayerPrefs.GetFloat("TotalGold"));
+        Assert.Equal(1000, PlayerPrefs.GetFloat("TotalScore"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ObjectiveUnlock[0]"));
+        Assert.Equal(1, MainMenu_Controller.objectiveUnlock[0]);
+        Host.Play(1.2f);
+        Assert.Contains("OnGameComplete", log.ToString());
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void LevelCompleteUnlocksOnlyTheNewestLevelOfTheCurrentMission()
+    {
+        GameplayScene scene = Open(0, 1);
+        // A replay of an older level: level 1 is none of the saved unlock indexes.
+        PlayerPrefs.SetInt("ObjectiveUnlock[0]", 3);
+        PlayerPrefs.SetInt("ObjectiveUnlock[1]", 2);
+        PlayerPrefs.SetInt("ObjectiveUnlock[2]", 2);
+        MainMenu_Controller.objectiveUnlock = new int[] { 3, 2, 2 };
+        Complete(scene);
+        Assert.Equal(new int[] { 3, 2, 2 }, MainMenu_Controller.objectiveUnlock);
+        Assert.Equal(3, PlayerPrefs.GetInt("ObjectiveUnlock[0]"));
+
+        // The first mission is full: the second moves only once missionUnlock names it, and the
+        // "once" key raises missionUnlock a single time.
+        PlayerPrefs.SetInt("ObjectiveUnlock[0]", 1);
+        MainMenu_Controller.objectiveUnlock = new int[] { 9, 4, 0 };
+        Complete(scene);
+        Assert.Equal(new int[] { 9, 4, 0 }, MainMenu_Controller.objectiveUnlock);
+        Assert.Equal(1, PlayerPrefs.GetInt("MissionUnlock"));
+        Complete(scene);
+        Assert.Equal(5, PlayerPrefs.GetInt("ObjectiveUnlock[1]"));
+        Assert.Equal(1, MainMenu_Controller.missionUnlock);
+
+        // The second mission is full too: "once1" raises missionUnlock a single time, and then the
+        // third mission moves.
+        MainMenu_Controller.objectiveUnlock[1] = 9;
+        Complete(scene);
+        Assert.Equal(2, PlayerPrefs.GetInt("MissionUnlock"));
+        Assert.Equal(0, MainMenu_Controller.objectiveUnlock[2]);
+        Complete(scene);
+        Assert.Equal(1, PlayerPrefs.GetInt("ObjectiveUnlock[2]"));
+        Assert.Equal(2, MainMenu_Controller.missionUnlock);
+    }
+
+    [Fact]
+    public void HintOfAMissionOrLevelOutOfRangeLeavesTheTextAsItWas()
+    {
+        GameplayScene scene = Open(0, 0);
+        scene.game.pauseHintDetail.text = "pause";
+        scene.game.levelfainedHintDetail.text = "failed";
+        LevelManager.selectedMission = 2;
+        scene.game.ButtonPress("Pause");
+        Assert.Equal("pause", scene.game.pauseHintDetail.text);
+        LevelManager.selectedMission = 0;
+        LevelManager.SelectedLevel = 2;
+        scene.game.LevelFailed(0);
+        Host.Play(0.1f);
+        Assert.True(scene.game.LevelFailedDia.activeSelf);
+        Assert.Equal("failed", scene.game.levelfainedHintDetail.text);
+    }
+
+    [Fact]
+    public void Job7_PauseFreezesTimeAndResumeRunsItAgain()
+    {
+        GameplayScene scene = Open(0, 1);
+        scene.game.ButtonPress("Pause");
+        Assert.True(scene.game.PauseDia.activeSelf);
+        Assert.Equal(scene.levelManager.mission[0].levelHintText[1], scene.game.pauseHintDetail.text);
+        Assert.Contains("OnGamePause", log.ToString());
+        float time = Time.time;
+        Host.Play(1);
+        Assert.Equal(time, Time.time);
+        scene.game.ButtonPress("Resume");
+        Assert.False(scene.game.PauseDia.activeSelf);
+        Host.Play(1);
+        Assert.True(Time.time > time);
+    }
+
+    [Fact]
+    public void Job8_LeaveAndRestartAskForTheirSceneWithTimeRunning()
+    {
+        GameplayScene scene = Open(0, 0);
+        GameSceneController.nextLevelCheck = false;
+        foreach ((string button, string level, string ad) in new[] { ("Home", "MainMenu", "OnMainMenuButton"), ("Replay", "GamePlay", "OnReplayButton"), ("Next", "MainMenu", "OnMainMenuButton") })
+        {
+            Time.timeScale = 0;
+            log.GetStringBuilder().Clear();
+            scene.game.ButtonPress(button);
+            Assert.Equal(1, Time.timeScale);
+            Assert.Equal(level, Application.requestedLevel);
+            Assert.Contains(ad, log.ToString());
+            Assert.Contains("PlayOneShot ButtonPress", log.ToString());
+        }
+        Assert.True(GameSceneController.nextLevelCheck);
+        Application.requestedLevel = null;
+        scene.game.Replay();
+        Assert.Equal("Gameplay", Application.requestedLevel);
+        scene.levelManager.NextLevel(1);
+        Assert.Equal(1, LevelManager.SelectedLevel);
+    }
+
+    [Fact]
+    public void ButtonPressUnknownOnlyClicksAndMusicOffStaysSilent()
+    {
+        PlayerPrefs.SetInt("Music", 0);
+        GameplayScene scene = Open(0, 0);
+        Assert.False(scene.game.GameplayMusic.isPlaying);
+        Time.timeScale = 0.5f;
+        scene.game.ButtonPress("Unknown");
+        Assert.Contains("PlayOneShot ButtonPress", log.ToString());
+        Assert.Equal(0.5f, Time.timeScale);
+        Assert.Null(Application.requestedLevel);
+        Assert.True(scene.game.ObjectiveDia.activeSelf);
+        Assert.False(scene.game.PauseDia.activeSelf || scene.game.UIHud.activeSelf);
+    }
+
+    [Fact]
+    public void Job9_FireAlertMakesEnemiesAndHostagesReact()
+    {
+        GameplayScene scene = GameplayScene.Load(0, 0, 0);
+        LevelContol lc = scene.levelControl;
+        GameObject dead = (GameObject)Object.Instantiate(lc.enemies[1]);
+        lc.enemies = new GameObject[] { dead, lc.enemies[0], lc.enemies[1] };
+        Host.Play(1);
+        Object.Destroy(dead);
+        lc.FireAlertRun(1);
+        Animator shooter = lc.enemies[1].GetComponent<Animator>(), runner = lc.enemies[2].GetComponent<Animator>();
+        Animator innocent = lc.roumer[0].GetComponent<Animator>(), hostage = lc.roumer[1].GetComponent<Animator>();
+        Host.Play(0.9f);
+        Assert.False(shooter.GetBool("Hit_1") || hostage.GetBool("Hit_1"));
+        Host.Play(0.2f);
+        Assert.True(shooter.GetBool("Hit_1") && shooter.GetBool("Fire") && !shooter.GetBool("Run"));
+        Assert.True(runner.GetBool("Hit_1") && runner.GetBool("Run") && !runner.GetBool("Fire"));
+        Assert.True(innocent.GetBool("Hit_1") && !innocent.GetBool("Run"));
+        Assert.True(hostage.GetBool("Hit_1") && hostage.GetBool("Run"));
+    }
+
+    [Fact]
+    public void Job10_ZoomSliderSetsTheWeaponZoomAndRoundedLabel()
+    {
+        GameplayScene scene = Open(0, 0, 1);
+        scene.game.fovSlider.value = 3.6f;
+        scene.game.ZoomFOVSlider();
+        Assert.Equal(3.6f, scene.levelManager.Guns[1].GetComponent<WeaponBehavior>().zoomFOV);
+        Assert.Equal("X 4.00", scene.game.SliderText.text);
     }
 }

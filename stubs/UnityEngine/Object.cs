@@ -100,9 +100,10 @@ namespace UnityEngine
             activeSelf = value;
         }
 
+        /// <summary>Throws on a destroyed object, as Unity's MissingReferenceException does.</summary>
         public T GetComponent<T>()
         {
-            return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+            return this ? components.OfType<T>().FirstOrDefault() : throw new NullReferenceException(name + " has been destroyed");
         }
 
         public T AddComponent<T>() where T : Component, new()
