@@ -32,16 +32,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override bool Equals(object o)
-        {
-            return base.Equals(o);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
         public static Object Instantiate(Object original)
         {
             GameObject source = (GameObject)original;
@@ -114,7 +104,6 @@ namespace UnityEngine
         internal Component Add(Component c)
         {
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
             Host.components.Add(c);
             return c;
