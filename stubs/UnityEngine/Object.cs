@@ -38,6 +38,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name + "(Clone)");
             copy.layer = source.layer;
             copy.activeSelf = source.activeSelf;
+            // The first component is the Transform: the copy has its own at the origin.
             foreach (Component c in source.components.Skip(1))
             {
                 Component clone = (Component)c.MemberwiseClone();
