@@ -12,7 +12,8 @@ public class GameplayScene
     public LevelContol levelControl;
 
     /// <summary>
-    /// Sets the selections as the menu does before the load, then replaces the previous scene.
+    /// Sets the selections as the menu does before the load, with time running as the menu leaves
+    /// it, then replaces the previous scene.
     /// </summary>
     public static GameplayScene Load(int mission, int level, int gun)
     {
