@@ -147,7 +147,7 @@ public class LevelContol : MonoBehaviour
         print("it is calling to run of roumer........................");
         for (int roumerLength = 0; roumerLength < roumer.Length; roumerLength++)
         {
-            if (currentRoumer != null)
+            if (currentRoumer[roumerLength] != null)
             {
                 RoumerWalk roumerWalker = currentRoumer[roumerLength].GetComponent<RoumerWalk>();
                 if (roumerWalker != null)

@@ -272,13 +272,15 @@ public class GameplayTests
     {
         GameplayScene scene = GameplayScene.Load(0, 0, 0);
         LevelContol lc = scene.levelControl;
-        GameObject dead = (GameObject)Object.Instantiate(lc.enemies[1]);
+        GameObject dead = (GameObject)Object.Instantiate(lc.enemies[1]), gone = (GameObject)Object.Instantiate(lc.roumer[1]);
         lc.enemies = new GameObject[] { dead, lc.enemies[0], lc.enemies[1] };
+        lc.roumer = new GameObject[] { gone, lc.roumer[0], lc.roumer[1] };
         Host.Play(1);
         Object.Destroy(dead);
+        Object.Destroy(gone);
         lc.FireAlertRun(1);
         Animator shooter = lc.enemies[1].GetComponent<Animator>(), runner = lc.enemies[2].GetComponent<Animator>();
-        Animator innocent = lc.roumer[0].GetComponent<Animator>(), hostage = lc.roumer[1].GetComponent<Animator>();
+        Animator innocent = lc.roumer[1].GetComponent<Animator>(), hostage = lc.roumer[2].GetComponent<Animator>();
         Host.Play(0.9f);
         Assert.False(shooter.GetBool("Hit_1") || hostage.GetBool("Hit_1"));
         Host.Play(0.2f);
