@@ -173,9 +173,10 @@ public class GameSceneController : MonoBehaviour
         totalScore = PlayerPrefs.GetFloat("TotalScore") + Singleton<GameController>.Instance.levelControl.levelScore;
         PlayerPrefs.SetFloat("TotalScore", totalScore);
 
-        // Progress only moves when the cleared level equals a saved unlock index, which means it
-        // is the newest open level of some mission. Replaying an older level unlocks nothing.
-        if (LevelManager.SelectedLevel == PlayerPrefs.GetInt("ObjectiveUnlock[0]") || LevelManager.SelectedLevel == PlayerPrefs.GetInt("ObjectiveUnlock[1]") || LevelManager.SelectedLevel == PlayerPrefs.GetInt("ObjectiveUnlock[2]"))
+        // Progress only moves when the selected mission is the current one (missionUnlock) and the
+        // cleared level equals its saved unlock index, which means it is the newest open level.
+        // Replaying an older level, or the last level of a finished mission, unlocks nothing.
+        if (LevelManager.selectedMission == MainMenu_Controller.missionUnlock && LevelManager.SelectedLevel == PlayerPrefs.GetInt("ObjectiveUnlock[" + LevelManager.selectedMission + "]"))
         {
            
             

@@ -164,32 +164,40 @@ public class GameplayTests
     public void LevelCompleteUnlocksOnlyTheNewestLevelOfTheCurrentMission()
     {
         GameplayScene scene = Open(0, 1);
-        // A replay of an older level: level 1 is none of the saved unlock indexes.
+        // A replay of an older level whose index is the second mission's unlock index.
         PlayerPrefs.SetInt("ObjectiveUnlock[0]", 3);
-        PlayerPrefs.SetInt("ObjectiveUnlock[1]", 2);
-        PlayerPrefs.SetInt("ObjectiveUnlock[2]", 2);
-        MainMenu_Controller.objectiveUnlock = new int[] { 3, 2, 2 };
+        PlayerPrefs.SetInt("ObjectiveUnlock[1]", 1);
+        MainMenu_Controller.objectiveUnlock = new int[] { 3, 1, 0 };
         Complete(scene);
-        Assert.Equal(new int[] { 3, 2, 2 }, MainMenu_Controller.objectiveUnlock);
+        Assert.Equal(new int[] { 3, 1, 0 }, MainMenu_Controller.objectiveUnlock);
         Assert.Equal(3, PlayerPrefs.GetInt("ObjectiveUnlock[0]"));
 
-        // The first mission is full: the second moves only once missionUnlock names it, and the
-        // "once" key raises missionUnlock a single time.
-        PlayerPrefs.SetInt("ObjectiveUnlock[0]", 1);
+        // Clearing the first mission's last level raises missionUnlock a single time ("once");
+        // replaying it then moves nothing, and the second mission moves from its own newest level.
+        PlayerPrefs.SetInt("ObjectiveUnlock[0]", 9);
+        PlayerPrefs.SetInt("ObjectiveUnlock[1]", 4);
         MainMenu_Controller.objectiveUnlock = new int[] { 9, 4, 0 };
+        LevelManager.SelectedLevel = 9;
+        Complete(scene);
         Complete(scene);
         Assert.Equal(new int[] { 9, 4, 0 }, MainMenu_Controller.objectiveUnlock);
         Assert.Equal(1, PlayerPrefs.GetInt("MissionUnlock"));
+        LevelManager.selectedMission = 1;
+        LevelManager.SelectedLevel = 4;
         Complete(scene);
         Assert.Equal(5, PlayerPrefs.GetInt("ObjectiveUnlock[1]"));
         Assert.Equal(1, MainMenu_Controller.missionUnlock);
 
-        // The second mission is full too: "once1" raises missionUnlock a single time, and then the
-        // third mission moves.
+        // The second mission is full too: its last level raises missionUnlock a single time
+        // ("once1"), and then the third mission moves.
+        PlayerPrefs.SetInt("ObjectiveUnlock[1]", 9);
         MainMenu_Controller.objectiveUnlock[1] = 9;
+        LevelManager.SelectedLevel = 9;
         Complete(scene);
         Assert.Equal(2, PlayerPrefs.GetInt("MissionUnlock"));
         Assert.Equal(0, MainMenu_Controller.objectiveUnlock[2]);
+        LevelManager.selectedMission = 2;
+        LevelManager.SelectedLevel = 0;
         Complete(scene);
         Assert.Equal(1, PlayerPrefs.GetInt("ObjectiveUnlock[2]"));
         Assert.Equal(2, MainMenu_Controller.missionUnlock);
