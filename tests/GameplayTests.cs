@@ -28,7 +28,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job1_SceneOpensOnTheSelectedLevel()
+    public void SceneOpensOnTheSelectedLevel()
     {
         GameplayScene scene = GameplayScene.Load(0, 1, 1);
         Host.Play(2);
@@ -55,7 +55,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job2_ClosingTheObjectiveDialogHandsOverToTheLevel()
+    public void ClosingTheObjectiveDialogHandsOverToTheLevel()
     {
         GameplayScene scene = Open(0, 1);
         LevelManager lm = scene.levelManager;
@@ -79,7 +79,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job3_CountdownTicksAndFailsTheLevelAtZero()
+    public void CountdownTicksAndFailsTheLevelAtZero()
     {
         GameplayScene scene = Open(0, 0);
         scene.game.ButtonPress("ObjectiveDialogue");
@@ -98,7 +98,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job4_LevelFailedShowsTheHintThenFreezesTime()
+    public void LevelFailedShowsTheHintThenFreezesTime()
     {
         GameplayScene scene = Open(1, 1);
         scene.game.LevelFailed(1);
@@ -115,7 +115,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job5_InnocentKillFailsWithTheInnocentMessageOnce()
+    public void InnocentKillFailsWithTheInnocentMessageOnce()
     {
         GameplayScene scene = Open(0, 0);
         RoumerWalk.isInnoscent = true;
@@ -140,7 +140,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job6_LevelCompleteAddsRewardsAndUnlocksTheNextLevel()
+    public void LevelCompleteAddsRewardsAndUnlocksTheNextLevel()
     {
         GameplayScene scene = Open(0, 0);
         PlayerPrefs.SetFloat("TotalGold", 100);
@@ -221,7 +221,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job7_PauseFreezesTimeAndResumeRunsItAgain()
+    public void PauseFreezesTimeAndResumeRunsItAgain()
     {
         GameplayScene scene = Open(0, 1);
         scene.game.ButtonPress("Pause");
@@ -238,7 +238,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job8_LeaveAndRestartAskForTheirSceneWithTimeRunning()
+    public void LeaveAndRestartAskForTheirSceneWithTimeRunning()
     {
         GameplayScene scene = Open(0, 0);
         GameSceneController.nextLevelCheck = false;
@@ -276,7 +276,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job9_FireAlertMakesEnemiesAndHostagesReact()
+    public void FireAlertMakesEnemiesAndHostagesReact()
     {
         GameplayScene scene = GameplayScene.Load(0, 0, 0);
         LevelContol lc = scene.levelControl;
@@ -299,7 +299,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job10_ZoomSliderSetsTheWeaponZoomAndRoundedLabel()
+    public void ZoomSliderSetsTheWeaponZoomAndRoundedLabel()
     {
         GameplayScene scene = Open(0, 0, 1);
         scene.game.fovSlider.value = 3.6f;

@@ -6,7 +6,7 @@ using Xunit;
 public class WorldRecenterTests
 {
     [Fact]
-    public void Job11_WorldRecenterShiftsRootsAndParticlesPastTheThreshold()
+    public void WorldRecenterShiftsRootsAndParticlesPastTheThreshold()
     {
         Time.timeScale = 1;
         Host.Unload();
