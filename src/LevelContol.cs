@@ -49,15 +49,15 @@ public class LevelContol : MonoBehaviour
         // These copies of the inspector arrays are the ones read when gunfire triggers the
         // reactions.
         currentEnemies = new GameObject[enemies.Length];
-        for (int enemiesLength = 0; enemiesLength < enemies.Length; enemiesLength++)
+        for (int enemyIndex = 0; enemyIndex < enemies.Length; enemyIndex++)
         {
-            currentEnemies[enemiesLength] = enemies[enemiesLength];
+            currentEnemies[enemyIndex] = enemies[enemyIndex];
         }
 
         currentRoumer = new GameObject[roumer.Length];
-        for (int roumerLength = 0; roumerLength < roumer.Length; roumerLength++)
+        for (int roumerIndex = 0; roumerIndex < roumer.Length; roumerIndex++)
         {
-            currentRoumer[roumerLength] = roumer[roumerLength];
+            currentRoumer[roumerIndex] = roumer[roumerIndex];
         }
     }
 
@@ -117,13 +117,13 @@ public class LevelContol : MonoBehaviour
     IEnumerator EnemiesRunWhenFire(float sec)
     {
         yield return new WaitForSeconds(sec);
-        for (int enemiesLength = 0; enemiesLength < enemies.Length; enemiesLength++)
+        for (int enemyIndex = 0; enemyIndex < enemies.Length; enemyIndex++)
         {
             // Entries may be destroyed. A destroyed entry compares equal to null, so it is
             // skipped.
-            if (currentEnemies[enemiesLength] != null)
+            if (currentEnemies[enemyIndex] != null)
             {
-                ShipEnemy shipEnemy = currentEnemies[enemiesLength].GetComponent<ShipEnemy>();
+                ShipEnemy shipEnemy = currentEnemies[enemyIndex].GetComponent<ShipEnemy>();
                 if (shipEnemy != null)
                 {
                     shipEnemy.GetComponent<Animator>().SetTrigger("Hit_1");
@@ -145,11 +145,11 @@ public class LevelContol : MonoBehaviour
     {
         yield return new WaitForSeconds(sec);
         print("it is calling to run of roumer........................");
-        for (int roumerLength = 0; roumerLength < roumer.Length; roumerLength++)
+        for (int roumerIndex = 0; roumerIndex < roumer.Length; roumerIndex++)
         {
-            if (currentRoumer[roumerLength] != null)
+            if (currentRoumer[roumerIndex] != null)
             {
-                RoumerWalk roumerWalker = currentRoumer[roumerLength].GetComponent<RoumerWalk>();
+                RoumerWalk roumerWalker = currentRoumer[roumerIndex].GetComponent<RoumerWalk>();
                 if (roumerWalker != null)
                 {
                     roumerWalker.GetComponent<Animator>().SetTrigger("Hit_1");
