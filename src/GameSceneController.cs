@@ -36,7 +36,6 @@ public class GameSceneController : MonoBehaviour
 
     public Text SliderText;
 
-    float temp = 0;
     private static Dictionary<string, int> gb;
 
     void Start()
@@ -434,12 +433,8 @@ public class GameSceneController : MonoBehaviour
     {
         Singleton<GameController>.Instance.weaponBehave.zoomFOV = fovSlider.value;
 
-        temp = fovSlider.value;
-
         // The label shows the rounded zoom, while zoomFOV keeps the raw slider value. For example,
         // 3.6 displays as "X 4.00".
-        temp = Mathf.Round(temp);
-
-        this.SliderText.text = "X " + temp + ".00".ToString();
+        this.SliderText.text = "X " + Mathf.Round(fovSlider.value) + ".00";
     }
 }
