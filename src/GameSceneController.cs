@@ -396,7 +396,7 @@ public class GameSceneController : MonoBehaviour
         yield return new WaitForSeconds(2.7f);
         UIHud.SetActive(true);
         Singleton<GameController>.Instance.L_Manager.lerpCheck = false;
-        GameObject llf = Instantiate(levelLoadFadeObj) as GameObject;
+        GameObject llf = Instantiate(levelLoadFadeObj);
         llf.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 2f, true);
         Singleton<GameController>.Instance.L_Manager.weaponCamera.SetActive(true);
         Singleton<GameController>.Instance.L_Manager.objectiveCamera.gameObject.SetActive(false);

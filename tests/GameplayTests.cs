@@ -280,7 +280,7 @@ public class GameplayTests
     {
         GameplayScene scene = GameplayScene.Load(0, 0, 0);
         LevelContol lc = scene.levelControl;
-        GameObject dead = (GameObject)Object.Instantiate(lc.enemies[1]), gone = (GameObject)Object.Instantiate(lc.roumer[1]);
+        GameObject dead = Object.Instantiate(lc.enemies[1]), gone = Object.Instantiate(lc.roumer[1]);
         lc.enemies = new GameObject[] { dead, lc.enemies[0], lc.enemies[1] };
         lc.roumer = new GameObject[] { gone, lc.roumer[0], lc.roumer[1] };
         Host.Play(1);

@@ -32,9 +32,9 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = (GameObject)original;
+            GameObject source = original as GameObject;
             GameObject copy = new GameObject(source.name + "(Clone)");
             copy.layer = source.layer;
             copy.activeSelf = source.activeSelf;
@@ -45,7 +45,7 @@ namespace UnityEngine
                 clone.awoken = clone.started = false;
                 copy.Add(clone);
             }
-            return copy;
+            return copy as T;
         }
 
         public static void Destroy(Object obj)
