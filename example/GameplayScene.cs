@@ -68,7 +68,7 @@ public class GameplayScene
         gs.LevelFailedMusic = new AudioClip { name = "LevelFailedMusic" };
 
         lm.mission = new Missions[2];
-        for (int m = 0; m < 2; m++)
+        for (int m = 0; m < lm.mission.Length; m++)
         {
             Missions ms = lm.mission[m] = new Missions();
             ms.currentMission = Make("Mission" + m, null);
@@ -81,7 +81,7 @@ public class GameplayScene
             ms.TargetEnemy = new Transform[2];
             ms.levelHintText = new string[2];
             ms.spawnPosition = new Transform[2];
-            for (int l = 0; l < 2; l++)
+            for (int l = 0; l < ms.Level.Length; l++)
             {
                 int k = 2 * m + l;
                 string id = (m + 1) + "-" + (l + 1);
